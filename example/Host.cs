@@ -38,15 +38,19 @@ public static class Host
         }
     }
 
-    // As a start-up scene would: the AdManager runs its Start first, then the scene asked for opens.
+    // As the game starts: a fresh run opens the menu, scene 0, then the scene asked for.
     public static void Start(int scene)
     {
         Engine.Reset();
+        AdManager.Instance = null; // statics start empty in a fresh run
         Engine.SceneBuilder = Build;
-        new GameObject("AdManager").AddComponent<AdManager>();
+        SceneManager.LoadScene(0);
         Engine.Frame(FrameLength);
-        SceneManager.LoadScene(scene);
-        Engine.Frame(FrameLength);
+        if (scene != 0)
+        {
+            SceneManager.LoadScene(scene);
+            Engine.Frame(FrameLength);
+        }
     }
 
     // "Name [argument]" calls the public method Name of a script in the scene; "wait S" runs S seconds.
@@ -147,6 +151,7 @@ public static class Host
                 var newMenu = Make("MainMenu").AddComponent<NewMainMenuManager>();
                 newMenu.SettingWindow = window;
                 newMenu.MenuClickSound = click;
+                Make("AdManager").AddComponent<AdManager>();
                 return;
             }
             var menu = Make("MainMenu").AddComponent<MainMenuManager>();
@@ -159,6 +164,8 @@ public static class Host
             menu.Tick.transform.position = new Vector3(-150, 0, 0);
             menu.DifficultyLevelColor = Gold;
             menu.NotSelectedColor = Grey;
+            // The menu scenes hold the AdManager, made last: the engine sets no order among Starts.
+            Make("AdManager").AddComponent<AdManager>();
         }
         else if (scene == 1)
         {

@@ -10,9 +10,15 @@ public class AdManager : MonoBehaviour
     public string fullID = "ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY";
     public static AdManager Instance { get; set; } //making an instance of the class
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any Start, so Instance is set before other scripts call it.
+    void Awake()
     {
+        // A menu scene loaded again brings a second manager; the first one stays.
+        if (Instance != null && Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
         // Kept across scene loads so Instance stays valid when the menu and game scenes call it.
         DontDestroyOnLoad(gameObject);
@@ -42,6 +48,8 @@ public class AdManager : MonoBehaviour
         if (admob.Admob.Instance().isInterstitialReady())
         {
             admob.Admob.Instance().showInterstitial();
+            // Loads the next one so a later ShowVideo shows an ad too.
+            admob.Admob.Instance().loadInterstitial();
         }
 
     }

@@ -32,7 +32,7 @@ public class GameManagerC : MonoBehaviour
     void Start()
     {
         // Guarded because AdManager.Instance is null if this scene starts without the ad object
-        // having run Start.
+        // having run Awake.
         try { AdManager.Instance.ShowBanner();  }
         catch { Debug.Log("Error Showing banner"); }
         Instantiate(NewGameStart, Vector3.zero, Quaternion.identity); //initiate the object
@@ -181,6 +181,11 @@ public class GameManagerC : MonoBehaviour
             // Score gains the whole seconds left, for example 17.6 seconds adds 17.
             Score = Score + (int)Timer;         // increase the Score
             txt_Score.text = Score.ToString();  // display Score
+            // clear and deselect the answer cell so the new round starts with no operand
+            b2.gameObject.transform.GetChild(0).gameObject.GetComponent<Text>().text = "";
+            b2.image.color = Color.white;
+            b1 = null;
+            firstOperand = true;
             GenerateQuestion();                 // generate new Question
             InitializeButtons();                // intialize new buttons
         }

@@ -17,7 +17,7 @@ public class MainMenuManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Not guarded, so this menu needs the AdManager to have started already.
+        // Not guarded, so this menu needs the AdManager to have run Awake already.
         AdManager.Instance.ShowBanner();
         AdManager.Instance.ShowVideo();
         // A missing key reads as 0, so first launch is Easy; any value other than 0 or 1 is

@@ -37,7 +37,7 @@ public class Train : MonoBehaviour {
 		if (Timer <= 0) {
 			Timer = 60;
 		}
-		// The clock only runs between B2 and a scored answer in B5 or B55.
+		// The clock only runs from B2 or retry until a scored answer in B5 or B55.
 		if (start == true) {
 			Timer -= Time.deltaTime;
 			GameObject.Find ("txt_time").GetComponent<Text> ().text = "" + (int)Timer;
@@ -189,6 +189,8 @@ public class Train : MonoBehaviour {
 		SpecialButton.SetActive (true);
 
 		Reset ();
+
+		start = true;
 	}
 
 	public void enable(int I){

@@ -177,6 +177,14 @@ public class GameTests
         Assert.Equal("20", Script<Text>("txt_Score").text);
         Assert.Equal(46f, game.Timer);
         Assert.Equal(game.Answer.ToString(), Script<Text>("txt_Answer").text);
+
+        // The next tap picks the number shown rather than adding it to the old answer.
+        Assert.Null(game.b1);
+        int next = Filled().First(i => i != cells[1]);
+        string shown = Cell(next).text;
+        game.Button(next);
+        Assert.Equal(shown, Cell(next).text);
+        Assert.Equal(int.Parse(shown), game.operand1);
     }
 
     [Fact]
@@ -310,15 +318,22 @@ public class GameTests
     }
 
     [Fact]
-    public void AdsShowTheBannerAndOnlyAReadyInterstitial()
+    public void AdsShowTheBannerAndAnInterstitialEachTime()
     {
         string start = Output(() => Host.Start(0));
         Assert.Contains("Banner", start);
         Assert.Contains("BOTTOM_CENTER", start);
         Assert.Contains("interstitial", start);
-        Assert.Equal("", Output(() => AdManager.Instance.ShowVideo()));
-        admob.Admob.Instance().loadInterstitial();
-        Assert.Contains("interstitial", Output(() => AdManager.Instance.ShowVideo()));
+        var manager = AdManager.Instance;
+        Assert.Contains("interstitial", Output(() => manager.ShowVideo()));
+
+        // Back on the menu, its scene's second AdManager goes and the first stays.
+        Script<MainMenuManager>("MainMenu").StartGame();
+        Engine.Frame(0.1f);
+        Script<GameManagerC>("GameManager").LoadMenu();
+        Engine.Frame(0.1f);
+        Assert.Single(Engine.Objects, o => o.name == "AdManager");
+        Assert.Same(manager, AdManager.Instance);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the engine's player loop and scene loading: the host hands it a scene builder and
-// calls Frame with each frame's length; Start, Update and coroutines run from there.
+// calls Frame with each frame's length; Awake, Start, Update and coroutines run from there.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,6 +24,15 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
+            // Awake of every new script runs before any Start.
+            foreach (var behaviour in Behaviours())
+            {
+                if (!behaviour.awoken && Runs(behaviour))
+                {
+                    behaviour.awoken = true;
+                    Call(behaviour, "Awake");
+                }
+            }
             foreach (var behaviour in Behaviours())
             {
                 if (!behaviour.started && Runs(behaviour))

@@ -147,11 +147,12 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        internal bool started;
+        internal bool awoken, started;
 
         internal override Component CopyFor(GameObject owner)
         {
             var copy = (MonoBehaviour)base.CopyFor(owner);
+            copy.awoken = false;
             copy.started = false;
             return copy;
         }
