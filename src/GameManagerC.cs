@@ -25,7 +25,7 @@ public class GameManagerC : MonoBehaviour
     public GameObject gameOver,areYouSure;
     private float p;
     public GameObject CorrectAnswerSound,NumberClickSound,WrongAnswerSound,NewGameStart,TimeOut,MenuClickSound,ResetSound,admanager;
-    private string v = string.Empty;
+    private string cellText = string.Empty;
 
 
     // Start is called at starting
@@ -109,13 +109,13 @@ public class GameManagerC : MonoBehaviour
         
         else if (firstOperand || (!operatorSelected))
         {
-            v = GameObject.Find("Text " + i).GetComponent<Text>().text;
+            cellText = GameObject.Find("Text " + i).GetComponent<Text>().text;
             // Empty cells cannot be picked as operands.
-            if (v.Equals(string.Empty))
+            if (cellText.Equals(string.Empty))
             {
                 return;
             }
-            operand1 = Int32.Parse(v);
+            operand1 = Int32.Parse(cellText);
             Instantiate(NumberClickSound, Vector3.zero, Quaternion.identity);
             // Only clears the old highlight if it is still the selection colour.
             if ((!(b1 == null)) && (b1.image.color == NumbersColor) )
@@ -135,13 +135,13 @@ public class GameManagerC : MonoBehaviour
     // calculates the value of the Expression with the help of operators pressed
     private void CalculateResult(int i)
     {
-        v = GameObject.Find("Text " + i).GetComponent<Text>().text;
-        if (v.Equals(string.Empty))
+        cellText = GameObject.Find("Text " + i).GetComponent<Text>().text;
+        if (cellText.Equals(string.Empty))
         {
             return;
         }
 
-        operand2 = Int32.Parse(v);
+        operand2 = Int32.Parse(cellText);
 
         // if the operator is division and operand is zero then keep them in the box
         if (opDiv && operand2 == 0)

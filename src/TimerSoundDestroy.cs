@@ -5,18 +5,18 @@ using UnityEngine;
 /// </summary>
 public class TimerSoundDestroy : MonoBehaviour
 {
-    private float T;
+    private float TimeLeft;
     // Start is called before the first frame update
     void Start()
     {
-        T = 0.2f;
+        TimeLeft = 0.2f;
     }
 
     // Update is called once per frame
     void Update()
     {
-        T -= Time.deltaTime;
-        if (T <= 0)
+        TimeLeft -= Time.deltaTime;
+        if (TimeLeft <= 0)
             Destroy(gameObject);
     }
 }
