@@ -98,7 +98,7 @@ public class GameManagerC : MonoBehaviour
         Button Btn = btns[i];
 
         //if b1 is not empty and if b1 == Btn then deselect  
-        if (!(b1 == null) && b1==Btn)
+        if (b1 != null && b1==Btn)
         {
             Instantiate(NumberClickSound, Vector3.zero, Quaternion.identity);
             Btn.image.color = Color.white;
@@ -118,7 +118,7 @@ public class GameManagerC : MonoBehaviour
             operand1 = Int32.Parse(cellText);
             Instantiate(NumberClickSound, Vector3.zero, Quaternion.identity);
             // Only clears the old highlight if it is still the selection colour.
-            if ((!(b1 == null)) && (b1.image.color == NumbersColor) )
+            if (b1 != null && b1.image.color == NumbersColor)
             {
                 b1.image.color = Color.white;
             }
