@@ -139,6 +139,8 @@ public static class Host
         prefabs.SetActive(false);
         if (scene == 0 || scene == 4)
         {
+            // The menu scenes hold the AdManager; its Awake runs before the menu's Start.
+            Make("AdManager").AddComponent<AdManager>();
             MakeText("txt_HighScore");
             var window = Make("SettingWindow");
             var panel = Make("SettingPanel", window);
@@ -151,7 +153,6 @@ public static class Host
                 var newMenu = Make("MainMenu").AddComponent<NewMainMenuManager>();
                 newMenu.SettingWindow = window;
                 newMenu.MenuClickSound = click;
-                Make("AdManager").AddComponent<AdManager>();
                 return;
             }
             var menu = Make("MainMenu").AddComponent<MainMenuManager>();
@@ -164,8 +165,6 @@ public static class Host
             menu.Tick.transform.position = new Vector3(-150, 0, 0);
             menu.DifficultyLevelColor = Gold;
             menu.NotSelectedColor = Grey;
-            // The menu scenes hold the AdManager, made last: the engine sets no order among Starts.
-            Make("AdManager").AddComponent<AdManager>();
         }
         else if (scene == 1)
         {
